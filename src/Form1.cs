@@ -63,14 +63,12 @@ namespace Unzip
             this.Close();
 
         }
-        void ZipFolder(string src, string dst, string pwd)
+        void ZipFolder(string srcPath, string dst, string pwd)
         {
-            string srcPath = src;
-            string pwdText = pwd;
             using (var zip = new Ionic.Zip.ZipFile(System.Text.Encoding.UTF8))
             {
                 
-                zip.Password = pwdText;
+                zip.Password = pwd;
                 zip.AlternateEncoding = System.Text.Encoding.UTF8;
                 // Entry names are always written as UTF-8 so non-ASCII names, such as Arabic ones,
                 // keep their characters.
@@ -81,14 +79,12 @@ namespace Unzip
                 MessageBox.Show("تم ضغط المجلد المطلوب بنجاح", "تم الضغط", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
-        void ZipFile(string src, string dst, string pwd)
+        void ZipFile(string srcPath, string dst, string pwd)
         {
              
-            string srcPath = src;
-            string pwdText = pwd;
             using (var zip = new Ionic.Zip.ZipFile(System.Text.Encoding.UTF8))
             {
-                zip.Password = pwdText;
+                zip.Password = pwd;
                 zip.AlternateEncoding = System.Text.Encoding.UTF8;
                 zip.AlternateEncodingUsage = ZipOption.Always;
                 // Stores the entry under its bare file name, so it lands at the archive root
@@ -100,14 +96,11 @@ namespace Unzip
             }
         }
 
-        void UnZipMe(string src, string dst, string pwd)
+        void UnZipMe(string zipPath, string extractPath, string pwd)
         {
-            string zipPath = src;
-            string extractPath = dst;
-            string pwdText = pwd;
             using (Ionic.Zip.ZipFile zip = new Ionic.Zip.ZipFile(zipPath))
             {
-                zip.Password = pwdText;
+                zip.Password = pwd;
                 zip.Encryption = Ionic.Zip.EncryptionAlgorithm.PkzipWeak;
                 zip.StatusMessageTextWriter = System.Console.Out;
                 // An existing file at the target raises an exception, which the constructor
